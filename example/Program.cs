@@ -69,8 +69,8 @@ public static class Example {
 		generator.AddComponent<WaypointGenerator>().waypointColumnPrefab = column;
 		var boxes = Make("BallsBoxManager", null, 0, 0, 0);
 		boxes.AddComponent<BallsBoxManager>();
-		foreach (var x in new[] { -6, 6 }) {
-			var box = Make("BallsBox", boxes.transform, x, 0.5f, -6);
+		foreach (var (x, z) in new[] { (-6, -6), (6, -6), (0, -9) }) {
+			var box = Make("BallsBox", boxes.transform, x, 0.5f, z);
 			box.AddComponent<Collider>();
 			box.AddComponent<BallsBox>();
 		}

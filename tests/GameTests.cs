@@ -17,6 +17,7 @@ public class GameTests {
 	static int Icons => Hud.ballObjects.Count(b => b.activeSelf);
 	static GameObject Box => With<BallsBox>().SingleOrDefault(b => b.activeSelf);
 	static void Play() => Throw();
+	static void FetchBox() => Run(Box.transform.position.x < 0 ? "150 a" : Box.transform.position.x > 0 ? "150 d" : "150 s");
 	static void Throw() {
 		Run("1 mouse_0");
 		Run("1");
@@ -130,8 +131,7 @@ public class GameTests {
 		}
 		Assert.Equal(0, Icons);
 		Assert.True(Hud.moreBalls.activeSelf);
-		var box = Box;
-		Run(box.transform.position.x < 0 ? "150 a" : "150 d");
+		FetchBox();
 		Assert.Equal(5, Icons);
 		Assert.False(Hud.moreBalls.activeSelf);
 		Assert.Null(Box);
@@ -150,7 +150,7 @@ public class GameTests {
 		}
 		Assert.Equal(5, With<Bullet>().Count);
 		Assert.Same(box, Box);
-		Run("150 " + (box.transform.position.x < 0 ? "a" : "d"));
+		FetchBox();
 		var icons = Hud.ballObjects;
 		HeroController.Instance.Die();
 		Play();
