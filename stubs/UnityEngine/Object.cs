@@ -14,7 +14,7 @@ namespace UnityEngine {
 		public static void Destroy(GameObject obj) => Engine.destroys.Add(obj);
 	}
 
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+	public enum SendMessageOptions { DontRequireReceiver }
 
 	public class GameObject : Object {
 		public string name;
@@ -78,7 +78,7 @@ namespace UnityEngine {
 		public void Invoke(string method, float time) => Engine.invokes.Add((this, method, Engine.time + time));
 	}
 
-	public enum Space { World, Self }
+	public enum Space { Self }
 
 	public class Transform : Component {
 		public Vector3 localPosition;
