@@ -38,8 +38,15 @@ public class WaypointManager : MonoBehaviour {
 		var startPos = positions[startId];
 		var resultId = startId;
 		var distance = 0f;
-		// Loops until a different waypoint within the limit is found; with none nearby it never
-		// ends.
+		// Loops until a different waypoint within the limit is found; with none nearby the start
+		// is kept.
+		var found = false;
+		for (var i = 0; i < positions.Count; i++) {
+			found |= i != startId && Vector3.Distance(startPos, positions[i]) <= limitDistance;
+		}
+		if (!found) {
+			return startId;
+		}
 		while (startId == resultId || distance > limitDistance) {
 			resultId = Random.Range(0, positions.Count);
 			distance = Vector3.Distance(startPos, positions[resultId]);

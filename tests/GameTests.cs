@@ -189,6 +189,11 @@ public class GameTests {
 			Assert.NotEqual(id, other);
 			Assert.InRange(Vector3.Distance(all[id], all[other]), 0, 1.1f);
 		}
+		var lone = new GameObject("lone").AddComponent<WaypointManager>();
+		lone.AddPosition(Vector3.zero);
+		var pick = System.Threading.Tasks.Task.Run(() => lone.GetRandomWaypointId(0, 3f));
+		Assert.True(pick.Wait(2000));
+		Assert.Equal(0, pick.Result);
 	}
 
 	[Fact]
