@@ -1,6 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
-using StringObjDict = System.Collections.Generic.Dictionary<string, object>;
 
 /// <summary>
 /// Static tuning values plus a lazily created instance for the mouse settings.
