@@ -33,7 +33,7 @@ public class GhostManager : MonoBehaviour {
 			countdownToSpawn -= Time.deltaTime;
 			if (countdownToSpawn <= 0f) {
 				SpawnGhost();
-				var activeRatio = (float)activeGhosts.Count / (float)maxGhosts;
+				var activeRatio = (float)activeGhosts.Count / maxGhosts;
 				// Delay grows as the cap fills: 3 of 4 ghosts gives 1 plus up to 3 seconds.
 				countdownToSpawn = minSpawnDelay + Random.Range(0.0f, maxSpawnDelay) * activeRatio;
 			}

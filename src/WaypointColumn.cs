@@ -32,7 +32,7 @@ public class WaypointColumn : MonoBehaviour {
 		var basePosition = minOffset + Random.Range(0f, offset);
 		while (basePosition < endDistance - minOffset) {
 			var newPosition = transform.position + Vector3.down * basePosition;
-			var newPositionObj = (GameObject)Instantiate(waypointPrefab, newPosition, Quaternion.identity);
+			var newPositionObj = Instantiate(waypointPrefab, newPosition, Quaternion.identity);
 			newPositionObj.transform.parent = transform;
 			WaypointManager.Instance.AddPosition(newPosition);
 			basePosition += offset;

@@ -24,9 +24,9 @@ public class WaypointGenerator : MonoBehaviour {
 		for (var xStep = 1; xStep < countX; xStep++) {
 			for (var zStep = 1; zStep < countZ; zStep++) {
 				var newPosition = basePosition;
-				newPosition += Vector3.right * offset * (float)xStep;
-				newPosition += Vector3.forward * offset * (float)zStep;
-				var newObj = (GameObject)Instantiate(waypointColumnPrefab, newPosition, Quaternion.identity);
+				newPosition += Vector3.right * offset * xStep;
+				newPosition += Vector3.forward * offset * zStep;
+				var newObj = Instantiate(waypointColumnPrefab, newPosition, Quaternion.identity);
 				newObj.transform.parent = transform;
 			}
 		}
