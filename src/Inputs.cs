@@ -183,8 +183,6 @@ public class Inputs : MonoBehaviour
 	}
 
 	public float GetFingerAdjust() {
-	  float amount = 0f;
-	  amount = Input.GetAxis("Mouse ScrollWheel");
-	  return amount;
+	  return Input.GetAxis("Mouse ScrollWheel");
 	}
 }

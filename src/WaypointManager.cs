@@ -30,8 +30,7 @@ public class WaypointManager : MonoBehaviour {
 	
 	public int GetRandomWaypointId() {
 		// Returns 0 even when empty, which would fail in the lookup.
-		var randomIndex = Random.Range(0, positions.Count);
-		return randomIndex;
+		return Random.Range(0, positions.Count);
 	}
 	
 	public int GetRandomWaypointId(int startId, float limitDistance) {
